@@ -1,0 +1,29 @@
+/*
+ * Declares the player statistics a stats result exposes: session counts and lengths, days since
+ * last play, purchase count, and churn and spending estimates and percentiles.
+ */
+namespace Com.Google.Android.Gms.Games.Stats
+{
+    public interface PlayerStats
+    {
+        float getAverageSessionLength();
+
+        float getChurnProbability();
+
+        int getDaysSinceLastPlayed();
+
+        int getNumberOfPurchases();
+
+        int getNumberOfSessions();
+
+        float getSessionPercentile();
+
+        float getSpendPercentile();
+
+        float getSpendProbability();
+
+        float getHighSpenderProbability();
+
+        float getTotalSpendNext28Days();
+    }
+}
