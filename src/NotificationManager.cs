@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Unity.Notifications.Android;
 
 
 public class NotificationManager : MonoBehaviour
@@ -11,6 +12,7 @@ public class NotificationManager : MonoBehaviour
     void Awake()
     {
         instance = this;
+        AndroidNotificationCenter.RegisterNotificationChannel(new AndroidNotificationChannel("freeGift", "free gift", "your free gift is ready", Importance.Default));
     }
 
     void Start()
@@ -20,11 +22,12 @@ public class NotificationManager : MonoBehaviour
 
     public void SendNotification(DateTime fireDate)
     {
-        
+        AndroidNotificationCenter.CancelAllNotifications();
+        AndroidNotificationCenter.SendNotification(new AndroidNotification("free gift", "your free gift is ready", fireDate), "freeGift");
     }
 
     public void CancelAllNotifications()
     {
-        
+        AndroidNotificationCenter.CancelAllNotifications();
     }
 }

@@ -38,7 +38,8 @@ public class ShareToSocialPlatforms : MonoBehaviour
 	}
 	public void DestroyScreenShot ()
     {
-
+		var filePath = Path.Combine(Application.temporaryCachePath, "shared img.png");
+		if (File.Exists(filePath)) File.Delete(filePath);
     }
 
 	public void SetCanShareToSocial (int currentState)

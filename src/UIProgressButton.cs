@@ -170,7 +170,7 @@ public class UIProgressButton : MonoBehaviour, IPointerDownHandler, IPointerUpHa
 
     private void GoAppStore()
     {
-        
+        Application.OpenURL("market://details?id=" + Application.identifier);
     }
 
     private void GoDeveloperTwitter()
