@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    public sealed class PrefabSet
+    sealed class PrefabSet
     {
         public GameObject vikingBoy, vikingGirl, hockeyPlayer, hockeyReferee, footballPlayer;
         public GameObject row, bottomWater, topWater, rink, field, ship, snow, fishA, fishB;
@@ -127,7 +127,7 @@ public static partial class Scenes
         return f;
     }
 
-    public static PrefabSet BuildPrefabs()
+    static PrefabSet BuildPrefabs()
     {
         var p = new PrefabSet
         {

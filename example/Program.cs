@@ -47,10 +47,11 @@ public static class Program
     {
         var area = Host.Find(Scenes.TapArea);
         if (area == null) { Console.WriteLine("the tap area is not shown"); return; }
+        // A finger's tap: held a tenth of a second, and as long before the next one.
         Host.TouchDown(area, new Vector2(Screen.width * fromX, Screen.height / 2f));
-        Host.Step();
+        Host.Play(0.1f);
         Host.TouchUp(area, new Vector2(Screen.width * toX, Screen.height / 2f));
-        Host.Step();
+        Host.Play(0.1f);
     }
 
     static void Press(string name)
@@ -60,7 +61,7 @@ public static class Program
         else Host.Press(target);
     }
 
-    static string Lane(Transform t) => t.position.x < 0 ? "left" : "right";
+    static string Lane(Vector3 p) => p.x < 0 ? "left" : "right";
 
     public static void PrintScreen()
     {
@@ -76,9 +77,9 @@ public static class Program
         var player = UnityEngine.Object.FindObjectOfType<PlayerScore>();
         if (player == null) return;
         float z = player.transform.position.z;
-        var ahead = shown.Where(g => Scenes.IsCoinOrQuest(g) && g.transform.position.z >= z && g.transform.position.z <= z + 40f)
-            .OrderBy(g => g.transform.position.z)
-            .Select(g => $"{g.name.Replace("(Clone)", "")} {Lane(g.transform)} z {g.transform.position.z:F1}");
-        Console.WriteLine($"field: player {Lane(player.transform)} z {z:F1}" + string.Concat(ahead.Select(a => "; " + a)));
+        var ahead = shown.Where(g => Scenes.IsCoinOrQuest(g)).Select(g => (g, at: Scenes.Spot(g)))
+            .Where(s => s.at.z >= z && s.at.z <= z + 40f).OrderBy(s => s.at.z)
+            .Select(s => $"{s.g.name.Replace("(Clone)", "")} {Lane(s.at)} z {s.at.z:F1}");
+        Console.WriteLine($"field: player {Lane(player.transform.position)} z {z:F1}" + string.Concat(ahead.Select(a => "; " + a)));
     }
 }

@@ -17,11 +17,9 @@ public static partial class Scenes
 
     public const string TapArea = "TapArea";
 
-    // A copy of the coin or of a quest prefab on the play field.
     public static bool IsCoinOrQuest(GameObject g) => g.CompareTag("ChallengeObject") || g.name.Replace("(Clone)", "") == "Coin";
 
-    // Where the player meets it: a quest object's trigger centre (its script moves it to the
-    // lane of the ball, axe, spear or puck), else its position.
+    // ---- where the player meets a coin or quest object (a quest's trigger lies in its ball's lane)
     public static Vector3 Spot(GameObject g)
     {
         var box = g.GetComponent<BoxCollider>();
@@ -50,8 +48,7 @@ public static partial class Scenes
 
     static GameObject Animated(GameObject go) { go.AddComponent<Animator>(); return go; }
 
-    // A raised backing (pressed colour) with its face (unpressed colour) as child 0; the face gets
-    // its script after every manager (see `late`), and is tagged when a tag is given.
+    // ---- a raised backing with its face as child 0; the face's script is added last (`late`)
     static GameObject Btn(List<(GameObject, Type)> late, Transform parent, string back, string face, Type script, string tag = null)
     {
         var backing = Img(back, parent, Pressed).gameObject;
@@ -61,9 +58,7 @@ public static partial class Scenes
         return backing;
     }
 
-    // A progress-panel slot: an object with an Animator whose child of the same name carries
-    // UIProgressButton, with the slot's Text below it. The child is created first, so that
-    // Host.Find (first match in creation order) gives the child that a press must reach.
+    // ---- a progress slot and its same-named face, created first so that Host.Find gives the face
     static GameObject Slot(List<(GameObject, Type)> late, Transform parent, string name)
     {
         var face = Img(name, null, Unpressed).gameObject;
@@ -120,7 +115,7 @@ public static partial class Scenes
         var detector = Obj("CharactersDetector", stage.transform);
         Box(detector, new Vector3(0, 1, 0), new Vector3(1, 2, 1));
 
-        // ---- UI (far from the play field, so that nothing in it meets a world trigger)
+        // ---- UI, away from the play field
         var canvas = Obj("Canvas", null, new Vector3(0, 1000, 0)).transform;
         var palette = Obj("ColorPalette", canvas);
         var uiButton = Img("uiButton", palette.transform, Pressed).gameObject;
