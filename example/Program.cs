@@ -71,7 +71,7 @@ public static class Program
             var text = g.GetComponent<Text>();
             if (text != null && text.enabled && text.text.Length > 0) Console.WriteLine($"text {g.name}: {text.text.Replace('\n', ' ')}");
         }
-        Console.WriteLine("panels: " + string.Join(", ", shown.Where(g => g.name.ToLower().Contains("panel")).Select(g => g.name)));
+        Console.WriteLine("panels: " + string.Join(", ", shown.Where(g => g.name.ToLower().Contains("panel") || g.name.EndsWith("Finger")).Select(g => g.name)));
         Console.WriteLine("pressable: " + string.Join(", ", shown.Where(g => g.name != Scenes.TapArea &&
             (g.GetComponent<IPointerDownHandler>() != null || g.GetComponent<Button>() != null)).Select(g => g.name)));
         var player = UnityEngine.Object.FindObjectOfType<PlayerScore>();
@@ -80,6 +80,7 @@ public static class Program
         var ahead = shown.Where(g => Scenes.IsCoinOrQuest(g)).Select(g => (g, at: Scenes.Spot(g)))
             .Where(s => s.at.z >= z && s.at.z <= z + 40f).OrderBy(s => s.at.z)
             .Select(s => $"{s.g.name.Replace("(Clone)", "")} {Lane(s.at)} z {s.at.z:F1}");
-        Console.WriteLine($"field: player {Lane(player.transform.position)} z {z:F1}" + string.Concat(ahead.Select(a => "; " + a)));
+        var character = player.GetComponentInChildren<Animator>()?.name.Replace("(Clone)", "");
+        Console.WriteLine($"field: player {character} {Lane(player.transform.position)} z {z:F1}" + string.Concat(ahead.Select(a => "; " + a)));
     }
 }
