@@ -58,9 +58,9 @@ public static class Game
 
     public static bool Shown(string name) => Host.Find(name) != null;
 
-    // The nearest quest object ahead of the player, or null.
+    // The nearest quest object ahead of the player not yet played (a played one shrinks its trigger), or null.
     public static GameObject Quest() => Host.Objects
-        .Where(g => g.activeInHierarchy && g.CompareTag("ChallengeObject") && Scenes.Spot(g).z > Player.z + 1f)
+        .Where(g => g.activeInHierarchy && g.CompareTag("ChallengeObject") && g.GetComponent<BoxCollider>().size.x > 1f && Scenes.Spot(g).z > Player.z + 1f)
         .OrderBy(g => Scenes.Spot(g).z).FirstOrDefault();
 
     // Waits for a quest object, hops to it in its lane and stays on it: answers whether the player reached it.
