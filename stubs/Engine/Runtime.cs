@@ -77,7 +77,8 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
-        public static string deviceName => Environment.MachineName;
+        // The phone's user-given name; UNITY_DEVICE_NAME sets it (else the host's name).
+        public static string deviceName => Environment.GetEnvironmentVariable("UNITY_DEVICE_NAME") is string name && name.Length > 0 ? name : Environment.MachineName;
         public static string deviceModel => "Host " + Environment.OSVersion.Platform;
     }
 
