@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -20,10 +21,12 @@ public static class Game
         Environment.SetEnvironmentVariable("UNITY_DEVELOPMENT_BUILD", null);
     }
 
-    // Starts the app on the current saved progress and plays until Gameplay has been shown a while.
-    public static void Launch(int seed = 7)
+    // Starts the app on the current saved progress and plays until Gameplay has been shown a while;
+    // a test may put its own store behind purchasing.
+    public static void Launch(int seed = 7, IBillingStore store = null)
     {
         Host.Reset();
+        UnityPurchasing.billingStore = store;
         UnityEngine.Random.InitState(seed);
         log = new StringWriter();
         Console.SetOut(log);
@@ -32,13 +35,14 @@ public static class Game
         Host.Play(5f);
     }
 
-    // A returning player: the first launch's tutorial is marked done, then the app starts again.
-    public static void Returning(int seed = 7)
+    // A returning player: the first launch's tutorial is marked done (and a character saved), then the app starts again.
+    public static void Returning(string character = null)
     {
         Fresh();
-        Launch(seed);
+        Launch();
         HighScoreCounter.instance.SetControlTipsState(0);
-        Launch(seed);
+        if (character != null) HighScoreCounter.instance.SetCharacterSystemName(character);
+        Launch();
     }
 
     public static string Log => log.ToString();

@@ -13,15 +13,6 @@ public class PlayTests
     // A quest object not yet played: once kicked or thrown, its trigger shrinks out of both lanes.
     static GameObject Quest() => Ahead(g => g.CompareTag("ChallengeObject") && g.GetComponent<BoxCollider>().size.x > 1f);
 
-    static void Returning(string character)
-    {
-        Game.Fresh();
-        Game.Launch();
-        HighScoreCounter.instance.SetControlTipsState(0);
-        HighScoreCounter.instance.SetCharacterSystemName(character);
-        Game.Launch();
-    }
-
     // Hops right and left by turns, keeping up with the rows, until the condition holds.
     static bool Hop(Func<bool> done, float seconds = 40f)
     {
@@ -186,7 +177,7 @@ public class PlayTests
     [InlineData("hockey_player", "list_iceRinkLocationBGClips", "footstepsIceSkateClips")]
     public void LocationMusicAndFootstepsFollowTheCharacter(string character, string music, string steps)
     {
-        Returning(character);
+        Game.Returning(character);
         Assert.StartsWith(music, Audio.audioBGSource.clip.name);
         Game.Do("tap right");
         Assert.Equal(steps, Audio.audioSourceFootSteps.played.Single().clip.name);

@@ -24,16 +24,6 @@ public class ShopTests
 
     static void Die() { Game.Do("tap right"); Game.Until(() => GameManager.instance.isDead, 30); Game.Do("wait 0.8"); }
 
-    // Game.Launch, with the store in place before the main menu sets up purchasing (Host.Reset clears it).
-    static void LaunchWith(IBillingStore store)
-    {
-        Host.Reset();
-        UnityEngine.Random.InitState(7);
-        UnityPurchasing.billingStore = store;
-        Scenes.Register();
-        Host.Start();
-        Host.Play(5f);
-    }
 
     [Fact]
     public void ShopBrowsesShowsPricesRefusesUnpaidAndStartsWithOwned()
@@ -63,7 +53,7 @@ public class ShopTests
     public void ReceiptAtMainMenuUnlocksThenRandomModeAndAChosenOwnedCharacterStart()
     {
         Game.Fresh();
-        LaunchWith(new PaidStore("viking_girl"));
+        Game.Launch(store: new PaidStore("viking_girl"));
         Assert.Equal(1, PlayerPrefs.GetInt("viking_girl", 0));
         HighScoreCounter.instance.SetControlTipsState(0);
         Game.Launch();
