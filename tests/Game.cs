@@ -62,36 +62,18 @@ public static class Game
 
     public static bool Shown(string name) => Host.Find(name) != null;
 
-    // The nearest quest object ahead of the player not yet played (a played one shrinks its trigger), or null.
-    public static GameObject Quest() => Host.Objects
-        .Where(g => g.activeInHierarchy && g.CompareTag("ChallengeObject") && g.GetComponent<BoxCollider>().size.x > 1f && Scenes.Spot(g).z > Player.z + 1f)
-        .OrderBy(g => Scenes.Spot(g).z).FirstOrDefault();
+    // The nearest object ahead of the player that matches, or null.
+    public static GameObject Ahead(Func<GameObject, bool> what) => Host.Objects
+        .Where(g => g.activeInHierarchy && what(g) && Scenes.Spot(g).z > Player.z + 1f).OrderBy(g => Scenes.Spot(g).z).FirstOrDefault();
 
-    // Waits for a quest object, hops to it in its lane and stays on it: answers whether the player reached it.
-    public static bool ReachQuest(float seconds = 60f)
-    {
-        GameObject quest = null;
-        if (!Until(() => (quest = Quest()) != null && Scenes.Spot(quest).z - Player.z < 30f, seconds)) return false;
-        for (int i = 0; i < 400 && PlayerScore.instance.currentCollider == null && quest != null; i++)
-        {
-            var spot = Scenes.Spot(quest);
-            if (spot.z - Player.z > 2.5f) Do("tap " + (spot.x < 0 ? "left" : "right") + " wait 0.3");
-            else Host.Step();
-        }
-        return PlayerScore.instance.currentCollider != null;
-    }
+    // A quest object not yet played: once kicked or thrown, its trigger shrinks out of both lanes.
+    public static GameObject Quest() => Ahead(g => g.CompareTag("ChallengeObject") && g.GetComponent<BoxCollider>().size.x > 1f);
 
-    public static void FinishTutorial()
-    {
-        Do("tap right tap right tap right tap right tap right wait 0.5 tap left tap left tap left tap left tap left wait 0.5");
-        for (int n = 0; n < 3 && ControlTipsManager.instance.controlTipsMode; n++)
-            if (ReachQuest()) Do("press ActionButton wait 1.5");
-    }
-
-    // Lets the player stand idle until the world carries it off and the progress panel is up.
+    // Starts a run and stands idle until the world carries the player off and the progress panel is up.
     public static void Die()
     {
-        Until(() => GameManager.instance.isDead, 60f);
-        Do("wait 2");
+        Do("tap right");
+        Assert.True(Until(() => GameManager.instance.isDead, 30f));
+        Do("wait 1");
     }
 }

@@ -7,11 +7,7 @@ public class PlayTests
 {
     static AudioManager Audio => AudioManager.instance;
     static bool Played(AudioSource s, string clip) => s.played.Any(p => p.clip.name == clip);
-    static GameObject Ahead(Func<GameObject, bool> what) => Host.Objects
-        .Where(g => g.activeInHierarchy && what(g) && Scenes.Spot(g).z > Game.Player.z + 1f).OrderBy(g => Scenes.Spot(g).z).FirstOrDefault();
-    static GameObject Coin() => Ahead(g => g.name == "Coin(Clone)");
-    // A quest object not yet played: once kicked or thrown, its trigger shrinks out of both lanes.
-    static GameObject Quest() => Ahead(g => g.CompareTag("ChallengeObject") && g.GetComponent<BoxCollider>().size.x > 1f);
+    static GameObject Coin() => Game.Ahead(g => g.name == "Coin(Clone)");
 
     // Hops right and left by turns, keeping up with the rows, until the condition holds.
     static bool Hop(Func<bool> done, float seconds = 40f)
@@ -29,7 +25,7 @@ public class PlayTests
         return reached();
     }
 
-    static bool ReachQuest() => Reach(Quest, () => PlayerScore.instance.currentCollider != null);
+    static bool ReachQuest() => Reach(Game.Quest, () => PlayerScore.instance.currentCollider != null);
 
     [Fact]
     public void FirstLaunchGivesTheFootballerAndTutorialReturningLoadsSavedProgress()
@@ -131,7 +127,7 @@ public class PlayTests
         Assert.Contains("coin not spawned", Game.Log);
         var empty = coin.transform.parent.gameObject;
         Assert.Equal("Container", empty.transform.parent.name);
-        Assert.True(Hop(() => (quest = Quest()) != null));
+        Assert.True(Hop(() => (quest = Game.Quest()) != null));
         Assert.Equal("Container", quest.transform.parent.parent.name);
         float z = 0;
         Assert.True(Hop(() => { if (empty == null) return true; z = empty.transform.position.z; return false; }));
@@ -145,7 +141,7 @@ public class PlayTests
         ChallengesManager.instance.itIsChallengeNow = 0; // as a completed quest leaves it
         Game.Do("tap right");
         bool quest = false, coin = false;
-        Hop(() => { quest |= Quest() != null; coin |= Coin() != null; return SpeedCounter.instance.time > 25f; });
+        Hop(() => { quest |= Game.Quest() != null; coin |= Coin() != null; return SpeedCounter.instance.time > 25f; });
         Assert.True(coin && !quest);
     }
 
@@ -164,7 +160,6 @@ public class PlayTests
     public void CarriedOffTheScreenEndsTheRunAndShowsTheProgressPanel()
     {
         Game.Returning();
-        Game.Do("tap right");
         Game.Die();
         Assert.True(GameManager.instance.isDead && FakePlayerMovement.instance.playerDiedFromScreen);
         Assert.True(Played(Audio.audioSource, "hitMetall"));

@@ -12,13 +12,6 @@ public class ProgressTests
     const string GiftDate = "FreeGiftWasGivenDateDate";
     static GameObject thrown;
 
-    // Starts a run and stands idle until carried off and the progress panel's offers are up.
-    static void Die()
-    {
-        Game.Do("tap right");
-        Assert.True(Game.Until(() => GameManager.instance.isDead, 30f));
-        Game.Do("wait 1");
-    }
 
     // Hops on to the next quest object and throws when its marker says a goal (or a miss).
     static void Throw(bool goal)
@@ -87,7 +80,7 @@ public class ProgressTests
         for (int death = 1; death <= 9; death++)
         {
             if (death > 1) Game.Do("press ContinueButton wait 0.2");
-            Die();
+            Game.Die();
             string slot = slots.Single(Game.Shown);
             shown += slot + ": " + Host.Find(slot).GetComponentInChildren<UnityEngine.UI.Text>().text + "\n";
             if (death == 1) Game.Do("press freeGiftReady_Button");
@@ -106,7 +99,7 @@ public class ProgressTests
     public void FreeGiftsComeAtGrowingIntervals()
     {
         Game.Returning();
-        Die();
+        Game.Die();
         Assert.Equal("free gift", Game.Text("freeGiftReady_ButtonText"));
         Game.Do("press freeGiftReady_Button wait 5");
         Assert.Equal(5000, PlayerPrefs.GetInt("CoinHighScore"));
@@ -120,7 +113,7 @@ public class ProgressTests
             PlayerPrefs.SetString(GiftDate, aged.ToBinary().ToString());
             int coins = GameManager.instance.coins;
             Game.Do("press ContinueButton wait 0.2");
-            Die();
+            Game.Die();
             Assert.True(Game.Shown("freeGiftReady_Button"));
             Assert.Equal(aged + interval, AndroidNotificationCenter.Scheduled.Single().notification.FireTime);
             Game.Do("press freeGiftReady_Button");
@@ -138,11 +131,11 @@ public class ProgressTests
     public void AnAdGivesAHundredCoins()
     {
         Game.Returning();
-        Die();
+        Game.Die();
         Game.Do("press freeGiftReady_Button press ContinueButton wait 0.2");
-        Die();
+        Game.Die();
         Game.Do("press ContinueButton wait 0.2");
-        Die();
+        Game.Die();
         Game.Do("press adsToCoins_Button");
         Assert.Equal("rewardedVideo", Advertisement.Shown.Single());
         Assert.Equal(5100, GameManager.instance.coins);
@@ -155,7 +148,7 @@ public class ProgressTests
     public void RestartAndContinueReloadTheScene(string button)
     {
         Game.Returning();
-        Die();
+        Game.Die();
         var before = GameplayController.instance;
         Game.Do("press " + button + " wait 0.2");
         Assert.NotSame(before, GameplayController.instance);
@@ -178,7 +171,7 @@ public class ProgressTests
             string first = string.Join(" ", Analytics.Events.Select(e => e.name));
             HighScoreCounter.instance.SetControlTipsState(0);
             Game.Launch();
-            Die();
+            Game.Die();
             Game.Do("press freeGiftReady_Button");
             Assert.Equal(expected, first + " | " + string.Join(" ", Analytics.Events.Select(e => e.name)));
         }

@@ -22,8 +22,6 @@ public class ShopTests
 
     static string PlayerCharacter => Host.Objects.First(g => g.name == "playerPrefabNode").transform.GetChild(0).name;
 
-    static void Die() { Game.Do("tap right"); Game.Until(() => GameManager.instance.isDead, 30); Game.Do("wait 0.8"); }
-
 
     [Fact]
     public void ShopBrowsesShowsPricesRefusesUnpaidAndStartsWithOwned()
@@ -80,9 +78,9 @@ public class ShopTests
     public void CharacterBoughtForCoinsThenCoinShortageShown()
     {
         Game.Returning();
-        Die();
+        Game.Die();
         Game.Do("press freeGiftReady_Button press RestartButton wait 0.2");
-        Die();
+        Game.Die();
         Assert.Equal(new[] { "viking_boy", "viking_girl", "hockey_player" }, Shop.instance.listCharactersWeCanBuyWithCoins);
         Assert.Equal("5000<size=60>~</size>", Game.Text("characterCoinPriceText"));
         string bought = Shop.instance.characterSystemName;
@@ -92,7 +90,7 @@ public class ShopTests
         Assert.Equal(coins - 5000, PlayerPrefs.GetInt("CoinHighScore"));
         Assert.Equal(1, PlayerPrefs.GetInt(bought));
         Assert.True(Confetti);
-        for (int i = 0; i < 9 && (i == 0 || !Game.Shown("BuyCharacterForCoins")); i++) { Game.Do("press RestartButton wait 0.2"); Die(); }
+        for (int i = 0; i < 9 && (i == 0 || !Game.Shown("BuyCharacterForCoins")); i++) { Game.Do("press RestartButton wait 0.2"); Game.Die(); }
         Assert.Equal(2, Shop.instance.listCharactersWeCanBuyWithCoins.Count);
         Assert.DoesNotContain(bought, Shop.instance.listCharactersWeCanBuyWithCoins);
         Assert.Equal((5000 - GameManager.instance.coins) + "<size=60>~</size><color=white> to go</color>", Game.Text("characterCoinPriceText"));
@@ -102,7 +100,7 @@ public class ShopTests
     public void SettingsToggleShadowsAndSoundsAndKeepThem()
     {
         Game.Returning();
-        Die();
+        Game.Die();
         Game.Do("press SettingsButton");
         Assert.True(Game.Shown("settingsPanel"));
         Game.Do("press ShadowButton press SoundsButton");
@@ -146,7 +144,7 @@ public class ShopTests
         Assert.Equal(Screenshot, Assert.Single(NativeShare.Shared).files.Single());
         Assert.True(File.Exists(Screenshot));
         Game.Do("press CloseShopStartButton");
-        Die();
+        Game.Die();
         Game.Do("press RestartButton");
         Assert.False(File.Exists(Screenshot));
     }
@@ -155,7 +153,7 @@ public class ShopTests
     public void LeaderboardButtonShowsTheLeaderboard()
     {
         Game.Returning();
-        Die();
+        Game.Die();
         Game.Do("press LeaderboardButton");
         Assert.Equal("YOUR_ANDROID_LEADERBOARD_ID", Assert.Single(GooglePlayGames.PlayGamesPlatform.ShownLeaderboards));
     }

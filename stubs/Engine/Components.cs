@@ -28,15 +28,10 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public string currentState;
-        public float stateTime;
-        // Every state lasts a second unless set here.
-        public Dictionary<string, float> stateLengths = new Dictionary<string, float>();
-        public void Play(string stateName) { Play(stateName, -1, 0f); }
-        public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
-        public void Play(string stateName, int layer, float normalizedTime) { currentState = stateName; stateTime = normalizedTime; }
-        public void PlayInFixedTime(string stateName, int layer = -1, float fixedTime = 0f) { currentState = stateName; stateTime = fixedTime; }
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
-            new AnimatorStateInfo { length = currentState != null && stateLengths.TryGetValue(currentState, out float l) ? l : 1f };
+        public void Play(string stateName) { currentState = stateName; }
+        public void PlayInFixedTime(string stateName, int layer = -1, float fixedTime = 0f) { currentState = stateName; }
+        // Every state lasts a second.
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { length = 1f };
     }
 
     public class AudioClip : Object
@@ -132,10 +127,7 @@ namespace UnityEngine
         public LightShadows shadows = LightShadows.Hard;
     }
 
-    public class Gradient
-    {
-        public Color Evaluate(float time) => Color.white;
-    }
+    public class Gradient { }
 
     public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 

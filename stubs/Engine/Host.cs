@@ -54,7 +54,7 @@ namespace UnityEngine
             Input.touchCount = 1;
             var handler = Handler<IPointerDownHandler>(target);
             if (handler == null || !handler.activeInHierarchy) return;
-            foreach (var h in handler.GetComponentsInChildren(typeof(Component)).Where(c => c.gameObject == handler).OfType<IPointerDownHandler>().ToList())
+            foreach (var h in handler.components.OfType<IPointerDownHandler>().ToList())
                 Call(() => h.OnPointerDown(new PointerEventData(0, position)));
         }
 
@@ -62,7 +62,7 @@ namespace UnityEngine
         {
             var handler = Handler<IPointerUpHandler>(target);
             if (handler != null && handler.activeInHierarchy)
-                foreach (var h in handler.GetComponentsInChildren(typeof(Component)).Where(c => c.gameObject == handler).OfType<IPointerUpHandler>().ToList())
+                foreach (var h in handler.components.OfType<IPointerUpHandler>().ToList())
                     Call(() => h.OnPointerUp(new PointerEventData(0, position)));
             var button = target.GetComponent<UI.Button>();
             if (button != null && target.activeInHierarchy) Call(button.onClick.Invoke);

@@ -12,15 +12,13 @@ namespace UnityEngine
         internal const float Step = 1f / 60f;
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float timeScale = 1f;
         internal static void Advance()
         {
             deltaTime = Step * timeScale;
             time += deltaTime;
-            unscaledTime += Step;
         }
-        internal static void Reset() { time = 0; deltaTime = 0; unscaledTime = 0; timeScale = 1f; }
+        internal static void Reset() { time = 0; deltaTime = 0; timeScale = 1f; }
     }
 
     public enum KeyCode { None = 0, Space = 32, A = 97, D = 100 }
@@ -92,8 +90,6 @@ namespace UnityEngine
         // UNITY_DEVELOPMENT_BUILD=1 asks for a development build.
         public static bool isDebugBuild => Environment.GetEnvironmentVariable("UNITY_DEVELOPMENT_BUILD") == "1";
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine(message); }
-        public static void LogError(object message) { Console.WriteLine(message); }
     }
 
     public static class PlayerPrefs

@@ -12,8 +12,6 @@ namespace GooglePlayGames
 {
     public class PlayGamesPlatform : ISocialPlatform
     {
-        static PlayGamesClientConfiguration configuration = PlayGamesClientConfiguration.DefaultConfiguration;
-
         // What the platform's server keeps (for tests): the best score per leaderboard id, the highest
         // progress per achievement id, and the leaderboards shown, in order.
         public static readonly Dictionary<string, long> BestScores = new Dictionary<string, long>();
@@ -29,13 +27,12 @@ namespace GooglePlayGames
         public static void InitializeInstance(PlayGamesClientConfiguration configuration)
         {
             if (Instance != null) { Debug.Log("PlayGamesPlatform. already initialized"); return; }
-            PlayGamesPlatform.configuration = configuration;
             Instance = new PlayGamesPlatform();
         }
 
         public static PlayGamesPlatform Activate()
         {
-            if (Instance == null) InitializeInstance(configuration);
+            if (Instance == null) InitializeInstance(new PlayGamesClientConfiguration());
             Social.Active = Instance;
             return Instance;
         }
@@ -69,7 +66,6 @@ namespace GooglePlayGames
         public static void Reset()
         {
             Instance = null;
-            configuration = PlayGamesClientConfiguration.DefaultConfiguration;
             BestScores.Clear();
             AchievementProgress.Clear();
             ShownLeaderboards.Clear();
@@ -98,8 +94,6 @@ namespace GooglePlayGames.BasicApi
 {
     public struct PlayGamesClientConfiguration
     {
-        public static readonly PlayGamesClientConfiguration DefaultConfiguration = new Builder().Build();
-
         public class Builder
         {
             public PlayGamesClientConfiguration Build() { return new PlayGamesClientConfiguration(); }
