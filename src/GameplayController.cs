@@ -247,6 +247,9 @@ public class GameplayController : MonoBehaviour
 
 	public void Create_ListWithAllEvents_Slot2()
 	{
+		listWithAllEvents_Slot2.Add(challengeScore_event);
+		listWithAllEvents_Slot2.Add(newChallengeIn_event);
+
 		HighScoreCounter.instance.Set_ListWithAllEvents_Slot2();
 
 		Debug.Log("GameplayController. Slot 2. created list with events. total events: " + listWithAllEvents_Slot2.Count);

@@ -377,6 +377,7 @@ public class HighScoreCounter : MonoBehaviour
 
 		if (counterOfCharectersToLoad == 0) {
 			Debug.Log ("PlayerPrefs. WARNING! characters to load: " + counterOfCharectersToLoad);
+			Shop.instance.CreateListWith_CharactersUnlocked ();
 		}
 
 	}

@@ -70,12 +70,13 @@ public class ProgressTests
         Assert.Equal(0, PlayerPrefs.GetInt("ChallengeScore"));
     }
 
-    // After the gift, the offers come in the saved list's order; once empty it is rebuilt and saved.
+    // After the gift, the offers come in the saved lists' order; once empty a list is rebuilt and saved.
+    // Slot 2 shows the quest's score by turns, and never beside a sale in slot 1.
     [Fact]
     public void SlotOffersRotateUntilRateUsAndTheListIsRebuilt()
     {
         string[] slots = { "freeGiftReady_Button", "buyCharacterForCoins_Plashka", "adsToCoins_Button", "freeGift_Plashka", "appStore_Button" };
-        string ad = "adsToCoins_Button: get ~", shown = "";
+        string ad = "adsToCoins_Button: get ~", shown = "", quests = "";
         Game.Returning();
         for (int death = 1; death <= 9; death++)
         {
@@ -83,15 +84,19 @@ public class ProgressTests
             Game.Die();
             string slot = slots.Single(Game.Shown);
             shown += slot + ": " + Host.Find(slot).GetComponentInChildren<UnityEngine.UI.Text>().text + "\n";
-            if (death == 1) Game.Do("press freeGiftReady_Button");
+            quests += Game.Shown("challenge_Plashka") ? Game.Text("challenge_PlashkaText") + "|" : "-|";
+            if (death == 1) Game.Do("press freeGiftReady_Button wait 7");
         }
+        string quest = "'score field goals'" + Environment.NewLine + PlayerPrefs.GetInt("ChallengeScore") + " / 5|";
+        Assert.Equal(quest + "-|-|" + quest + "-|" + quest + "-|" + quest + "-|", quests);
         Assert.Equal(string.Join("\n", "freeGiftReady_Button: free gift", "buyCharacterForCoins_Plashka: 5000<size=60>~</size>",
             ad, ad, ad, ad, ad, "freeGift_Plashka: free gift in <size=110>5 </size>min", "appStore_Button: rate us\n"), shown);
         Game.Do("press appStore_Button");
         Assert.Equal("market://details?id=" + Application.identifier, Application.openedUrls.Single());
-        var saved = Enumerable.Range(0, PlayerPrefs.GetInt("ListWithAllEvents_Slot1_numberOfEvents"))
-            .Select(i => PlayerPrefs.GetString("ListWithAllEvents_Slot1_eventsNames" + i));
-        Assert.Equal("saleReady adsToCoins adsToCoins adsToCoins adsToCoins adsToCoins freeGiftIn", string.Join(" ", saved));
+        string Saved(int n) => string.Join(" ", Enumerable.Range(0, PlayerPrefs.GetInt("ListWithAllEvents_Slot" + n + "_numberOfEvents"))
+            .Select(i => PlayerPrefs.GetString("ListWithAllEvents_Slot" + n + "_eventsNames" + i)));
+        Assert.Equal("saleReady adsToCoins adsToCoins adsToCoins adsToCoins adsToCoins freeGiftIn", Saved(1));
+        Assert.Equal("challengeScore", Saved(2));
     }
 
     // Gift n comes after its interval (ready once under a minute is left), worth the coin price first, then 100-300.

@@ -47,20 +47,37 @@ public class ShopTests
         Assert.Equal("american_football_player", PlayerPrefs.GetString("Character"));
     }
 
-    [Fact]
-    public void ReceiptAtMainMenuUnlocksThenRandomModeAndAChosenOwnedCharacterStart()
+    // A first launch, the tutorial done and the gift's coins taken: the progress panel offers a character for them.
+    static void GiftCoinsAndACharacterOffer()
     {
-        Game.Fresh();
-        Game.Launch(store: new PaidStore("viking_girl"));
-        Assert.Equal(1, PlayerPrefs.GetInt("viking_girl", 0));
-        HighScoreCounter.instance.SetControlTipsState(0);
-        Game.Launch();
-        Game.Do("press OpenShopButton press CloseShopRandomButton wait 1");
-        Assert.Equal("VikingGirl(Clone)", PlayerCharacter);
+        Game.Returning();
+        Game.Die();
+        Game.Do("press freeGiftReady_Button wait 7 press RestartButton wait 0.2");
+        Game.Die();
+    }
+
+    // Random mode works through the saved list of owned characters, then rebuilds it: they come by turns.
+    [Fact]
+    public void RandomModeTakesOwnedCharactersByTurnsThenAChosenOneStarts()
+    {
+        GiftCoinsAndACharacterOffer();
+        string bought = Shop.instance.characterSystemName;
+        Game.Do("press BuyCharacterForCoins wait 0.3 press BuyCharacterForCoins wait 1 press OpenShopButton press CloseShopRandomButton wait 1");
+        Assert.DoesNotContain("Exception", Game.Log);
         Assert.Contains("Shop. random selection mode.", Game.Log);
-        Game.Do("press OpenShopButton swipe right wait 0.3 swipe right wait 0.3 press CloseShopStartButton wait 1");
-        Assert.Equal("AmericanFootballPlayer(Clone)", PlayerCharacter);
+        string[] owned = { "american_football_player", bought }, turns = new string[3];
+        turns[0] = Shop.instance.characterSystemName;
+        for (int i = 1; i < 3; i++) { Game.Launch(); turns[i] = Shop.instance.characterSystemName; }
+        Assert.DoesNotContain("Exception", Game.Log);
+        Assert.Contains(turns[0], owned);
+        Assert.Equal(owned.Single(c => c != turns[0]), turns[1]);
+        Assert.Equal(turns[0], turns[2]);
+        Game.Do("press OpenShopButton");
+        for (int i = 0; i < 5 && Shop.instance.characterSystemName != turns[1]; i++) Game.Do("swipe left wait 0.3");
+        Game.Do("press CloseShopStartButton wait 1");
         Assert.Equal(0, PlayerPrefs.GetInt("RandomSelectionInShopIndex"));
+        Game.Launch();
+        Assert.Equal(turns[1], Shop.instance.characterSystemName);
     }
 
     [Fact]
@@ -77,10 +94,7 @@ public class ShopTests
     [Fact]
     public void CharacterBoughtForCoinsThenCoinShortageShown()
     {
-        Game.Returning();
-        Game.Die();
-        Game.Do("press freeGiftReady_Button press RestartButton wait 0.2");
-        Game.Die();
+        GiftCoinsAndACharacterOffer();
         Assert.Equal(new[] { "viking_boy", "viking_girl", "hockey_player" }, Shop.instance.listCharactersWeCanBuyWithCoins);
         Assert.Equal("5000<size=60>~</size>", Game.Text("characterCoinPriceText"));
         string bought = Shop.instance.characterSystemName;
