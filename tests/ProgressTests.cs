@@ -137,7 +137,7 @@ public class ProgressTests
     {
         Game.Returning();
         Game.Die();
-        Game.Do("press freeGiftReady_Button press ContinueButton wait 0.2");
+        Game.Do("press freeGiftReady_Button wait 7 press ContinueButton wait 0.2");
         Game.Die();
         Game.Do("press ContinueButton wait 0.2");
         Game.Die();
