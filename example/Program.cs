@@ -63,6 +63,10 @@ public static class Program
 
     static string Lane(Vector3 p) => p.x < 0 ? "left" : "right";
 
+    // A quest throw is a hit while the marker swinging on the quest object is near the middle.
+    static string Marker(GameObject g) =>
+        g.transform.Cast<Transform>().Where(c => c.name == "marker").Select(c => $" marker {c.localPosition.x:F1}").FirstOrDefault();
+
     public static void PrintScreen()
     {
         var shown = Host.Objects.Where(g => g.activeInHierarchy).ToList();
@@ -79,7 +83,7 @@ public static class Program
         float z = player.transform.position.z;
         var ahead = shown.Where(g => Scenes.IsCoinOrQuest(g)).Select(g => (g, at: Scenes.Spot(g)))
             .Where(s => s.at.z >= z && s.at.z <= z + 40f).OrderBy(s => s.at.z)
-            .Select(s => $"{s.g.name.Replace("(Clone)", "")} {Lane(s.at)} z {s.at.z:F1}");
+            .Select(s => $"{s.g.name.Replace("(Clone)", "")} {Lane(s.at)} z {s.at.z:F1}" + Marker(s.g));
         var character = player.GetComponentInChildren<Animator>()?.name.Replace("(Clone)", "");
         Console.WriteLine($"field: player {character} {Lane(player.transform.position)} z {z:F1}" + string.Concat(ahead.Select(a => "; " + a)));
     }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's built-in components and assets. Physics is triggers only;
-// rendering, audio and animation are records of what was asked, not output. Art is blank.
+// rendering and animation are records of what was asked, not output; audio is a record and a printed line. Art is blank.
 using System;
 using System.Collections.Generic;
 
@@ -48,9 +48,16 @@ namespace UnityEngine
         public float time;
         public bool isPlaying;
         [NonSerialized] public readonly List<(AudioClip clip, float volume)> played = new List<(AudioClip, float)>();
-        public void Play() { isPlaying = clip != null; if (clip != null) played.Add((clip, volume)); }
+        public void Play() { isPlaying = clip != null; if (clip != null) Heard(clip); }
         public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip shot) { if (shot != null) played.Add((shot, volume)); }
+        public void PlayOneShot(AudioClip shot) { if (shot != null) Heard(shot); }
+
+        // Each clip started is printed: the object, the clip and the volume heard.
+        void Heard(AudioClip shot)
+        {
+            played.Add((shot, volume));
+            Console.WriteLine($"sound {gameObject.name}: {shot.name} volume {volume * AudioListener.volume:0.##}");
+        }
     }
 
     public static class AudioListener
