@@ -7,20 +7,16 @@ using Xunit;
 
 public class ShopTests
 {
-    // A store that takes payment, and holds a receipt for `owned` from an earlier install.
+    // A store that takes payment.
     class PaidStore : IBillingStore
     {
-        readonly string owned;
-        public PaidStore(string owned = null) { this.owned = owned; }
         public ProductMetadata Describe(ProductDefinition p) => new ProductMetadata("$2.49", p.id, p.id, "USD", 2.49m);
-        public string Receipt(ProductDefinition p) => p.id == owned ? "receipt " + p.id : null;
+        public string Receipt(ProductDefinition p) => null;
         public string Purchase(ProductDefinition p, out PurchaseFailureReason reason) { reason = PurchaseFailureReason.Unknown; return "receipt " + p.id; }
     }
 
     static string Screenshot => Path.Combine(Application.temporaryCachePath, "shared img.png");
     static bool Confetti => Host.Objects.First(g => g.name == "Konfeti(Clone)").GetComponentInChildren<ParticleSystem>().isPlaying;
-
-    static string PlayerCharacter => Host.Objects.First(g => g.name == "playerPrefabNode").transform.GetChild(0).name;
 
 
     [Fact]

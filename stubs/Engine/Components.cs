@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's built-in components and assets. Physics is triggers only;
-// rendering and animation are records of what was asked, not output; audio is a record and a printed line. Art is blank.
+// rendering and animation are records of what was asked, not output; audio is recorded and each clip
+// started is printed. Art is blank.
 using System;
 using System.Collections.Generic;
 
