@@ -121,6 +121,10 @@ public static partial class Scenes
         var uiButton = Img("uiButton", palette.transform, Pressed).gameObject;
         Img("uiButtonFace", uiButton.transform, Unpressed);
         var uiButtonFromSettings = Img("uiButtonFromSettings", palette.transform, SettingsPressed).gameObject;
+        var palette1 = Img("buttonColorPalette_01", palette.transform, Pressed).gameObject;
+        Img("buttonColorPalette_01Face", palette1.transform, Unpressed);
+        var palette2 = Img("buttonColorPalette_02", palette.transform, SettingsPressed).gameObject;
+        Img("buttonColorPalette_02Face", palette2.transform, Unpressed);
         var palette3 = Img("buttonColorPalette_03", palette.transform, Palette3Pressed).gameObject;
         Img("buttonColorPalette_03Face", palette3.transform, Palette3Unpressed);
 
@@ -221,6 +225,8 @@ public static partial class Scenes
         var colors = Obj("ColorManager", null).AddComponent<ColorManager>();
         colors.uiButton = uiButton;
         colors.uiButtonFromSettings = uiButtonFromSettings;
+        colors.buttonColorPalette_01 = palette1;
+        colors.buttonColorPalette_02 = palette2;
         colors.buttonColorPalette_03 = palette3;
         colors.shopPanel = shopPanel;
         colors.uiButtonInactiveColor_Pressed = InactivePressed;

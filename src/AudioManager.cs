@@ -238,8 +238,9 @@ public class AudioManager : MonoBehaviour
             // создаем заново пул BG мелодий.
             SetListWithBGClipsBasedOnLocation();
 
-            // удаляем только что воспроизведённую мелодию.
-            currentlist_BGClips.Remove(currentBG_clip);
+            // удаляем только что воспроизведённую мелодию, если она в пуле не одна.
+            if (currentlist_BGClips.Count > 1)
+                currentlist_BGClips.Remove(currentBG_clip);
         }
     }
 

@@ -49,11 +49,11 @@ public class ColorManager : MonoBehaviour
         uiButtonColorPressedInSettings = uiButtonFromSettings.GetComponent<UnityEngine.UI.Graphic>().color;
         uiButtonColorUnpressed = uiButton.transform.GetChild(0).GetComponent<UnityEngine.UI.Graphic>().color;
 
-        buttonColorPalette01_Pressed = buttonColorPalette_03.GetComponent<UnityEngine.UI.Graphic>().color;
-        buttonColorPalette01_Unpressed = buttonColorPalette_03.transform.GetChild(0).GetComponent<UnityEngine.UI.Graphic>().color;
+        buttonColorPalette01_Pressed = buttonColorPalette_01.GetComponent<UnityEngine.UI.Graphic>().color;
+        buttonColorPalette01_Unpressed = buttonColorPalette_01.transform.GetChild(0).GetComponent<UnityEngine.UI.Graphic>().color;
 
-        buttonColorPalette02_Pressed = buttonColorPalette_03.GetComponent<UnityEngine.UI.Graphic>().color;
-        buttonColorPalette02_Unpressed = buttonColorPalette_03.transform.GetChild(0).GetComponent<UnityEngine.UI.Graphic>().color;
+        buttonColorPalette02_Pressed = buttonColorPalette_02.GetComponent<UnityEngine.UI.Graphic>().color;
+        buttonColorPalette02_Unpressed = buttonColorPalette_02.transform.GetChild(0).GetComponent<UnityEngine.UI.Graphic>().color;
 
         buttonColorPalette03_Pressed = buttonColorPalette_03.GetComponent<UnityEngine.UI.Graphic>().color;
         buttonColorPalette03_Unpressed = buttonColorPalette_03.transform.GetChild(0).GetComponent<UnityEngine.UI.Graphic>().color;

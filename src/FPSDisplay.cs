@@ -35,7 +35,7 @@ public class FPSDisplay : MonoBehaviour
 	{
 		while(true)
 		{
-			float fps = accum / frames;
+			float fps = frames > 0 ? accum / frames : 0f;
 			sFPS = Mathf.Round (fps * 1) / 1;
 
 			DebugManager.instance.FPSText (sFPS);

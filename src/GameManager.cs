@@ -87,6 +87,11 @@ public class GameManager : MonoBehaviour
         SceneManager.sceneLoaded += OnSceneLoaded;
     }
 
+    private void OnDisable()
+    {
+        SceneManager.sceneLoaded -= OnSceneLoaded;
+    }
+
     // Проверяем параметры сцены
     void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {

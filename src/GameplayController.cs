@@ -308,6 +308,8 @@ public class GameplayController : MonoBehaviour
 		ChallengesManager.instance.CheckIf_WeCanGiveFreeGift();
 
 		// 1 SLOT //
+		// a slot whose object was hidden on release is free again
+		if (gameObjectSlot_1 != null && !gameObjectSlot_1.activeSelf) gameObjectSlot_1 = null;
 		if (gameObjectSlot_1 == null)
 		{
 			if (ChallengesManager.instance.itIsGift == 1)
@@ -440,6 +442,8 @@ public class GameplayController : MonoBehaviour
 	private void PlayerDied_CheckButtonsToShow_Slot_2()
 	{
 		// 2 SLOT //
+		// a slot whose object was hidden on release is free again
+		if (gameObjectSlot_2 != null && !gameObjectSlot_2.activeSelf) gameObjectSlot_2 = null;
 		// if on slot_1 event "sale" we take the place on slot_2
 
 		if (gameObjectSlot_2 == null)
@@ -888,7 +892,7 @@ public class GameplayController : MonoBehaviour
 					}
 					else
 					{
-						nextFreeGiftInBG.GetComponentInChildren<Text>().text = "fuck";
+						nextFreeGiftInBG.GetComponentInChildren<Text>().text = string.Empty;
 					}
 
 					nextFreeGiftInBG.GetComponentInChildren<Animator>().Play("AdButtonInLeft");

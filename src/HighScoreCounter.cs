@@ -366,7 +366,7 @@ public class HighScoreCounter : MonoBehaviour
 	public void Get_ListCharactersUnlocked ()
 	{
 
-		int counterOfCharectersToLoad = PlayerPrefs.GetInt (listCharactersUnlocked_numberOfCharacters, 6);
+		int counterOfCharectersToLoad = PlayerPrefs.GetInt (listCharactersUnlocked_numberOfCharacters, 0);
 
 		for (int i = 0; i < counterOfCharectersToLoad; i++) {
 			string tempCharacterName = PlayerPrefs.GetString (listCharactersUnlocked_characterNames + i);

@@ -224,7 +224,7 @@ public class LocationManager : MonoBehaviour
             }
             else
             {
-                americanFootballFields[i].GetComponentInChildren<MeshFilter>().mesh = americanFootballFieldMeshA;
+                americanFootballFields[i].GetComponentInChildren<MeshFilter>().mesh = americanFootballFieldMeshB;
             }
 
             spawnPosition = new Vector3(spawnPosition.x, spawnPosition.y, spawnPosition.z + americanFootballFieldLenght);

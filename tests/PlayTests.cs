@@ -178,6 +178,18 @@ public class PlayTests
         Assert.Equal(steps, Audio.audioSourceFootSteps.played.Single().clip.name);
     }
 
+    // A location with a single tune plays it over and over.
+    [Fact]
+    public void LocationMusicGoesOnWithOneTune()
+    {
+        Game.Returning();
+        Audio.list_iceRinkLocationBGClips.Remove(Audio.audioBGSource.clip);
+        var tune = Audio.list_iceRinkLocationBGClips.Single();
+        Game.Do("wait 125");
+        Assert.DoesNotContain("Exception", Game.Log);
+        Assert.Equal(2, Audio.audioBGSource.played.Count(p => p.clip == tune));
+    }
+
     [Fact]
     public void AKickSoundsAMissOrAGoal()
     {

@@ -70,13 +70,13 @@ public class ProgressTests
         Assert.Equal(0, PlayerPrefs.GetInt("ChallengeScore"));
     }
 
-    // After the gift, the offers come in the saved lists' order; once empty a list is rebuilt and saved.
-    // Slot 2 shows the quest's score by turns, and never beside a sale in slot 1.
+    // Once the gift's panel ends, freed slot 1 takes the next offer; they come in the saved lists' order, and once
+    // empty a list is rebuilt and saved. Slot 2 shows the quest's score by turns, and never beside a sale in slot 1.
     [Fact]
     public void SlotOffersRotateUntilRateUsAndTheListIsRebuilt()
     {
         string[] slots = { "freeGiftReady_Button", "buyCharacterForCoins_Plashka", "adsToCoins_Button", "freeGift_Plashka", "appStore_Button" };
-        string ad = "adsToCoins_Button: get ~", shown = "", quests = "";
+        string ad = "adsToCoins_Button: get ~", sale = "buyCharacterForCoins_Plashka: 5000<size=60>~</size>", shown = "", quests = "";
         Game.Returning();
         for (int death = 1; death <= 9; death++)
         {
@@ -85,17 +85,19 @@ public class ProgressTests
             string slot = slots.Single(Game.Shown);
             shown += slot + ": " + Host.Find(slot).GetComponentInChildren<UnityEngine.UI.Text>().text + "\n";
             quests += Game.Shown("challenge_Plashka") ? Game.Text("challenge_PlashkaText") + "|" : "-|";
-            if (death == 1) Game.Do("press freeGiftReady_Button wait 7");
+            if (death == 8) Game.Do("press appStore_Button");
+            if (death > 1) continue;
+            Game.Do("press freeGiftReady_Button wait 8");
+            shown += "freed: " + slots.Single(Game.Shown) + "\n";
         }
         string quest = "'score field goals'" + Environment.NewLine + PlayerPrefs.GetInt("ChallengeScore") + " / 5|";
-        Assert.Equal(quest + "-|-|" + quest + "-|" + quest + "-|" + quest + "-|", quests);
-        Assert.Equal(string.Join("\n", "freeGiftReady_Button: free gift", "buyCharacterForCoins_Plashka: 5000<size=60>~</size>",
-            ad, ad, ad, ad, ad, "freeGift_Plashka: free gift in <size=110>5 </size>min", "appStore_Button: rate us\n"), shown);
-        Game.Do("press appStore_Button");
+        Assert.Equal(quest + "-|" + quest + "-|" + quest + "-|" + quest + "-|-|", quests);
+        Assert.Equal(string.Join("\n", "freeGiftReady_Button: free gift", "freed: buyCharacterForCoins_Plashka",
+            ad, ad, ad, ad, ad, "freeGift_Plashka: free gift in <size=110>5 </size>min", "appStore_Button: rate us", sale + "\n"), shown);
         Assert.Equal("market://details?id=" + Application.identifier, Application.openedUrls.Single());
         string Saved(int n) => string.Join(" ", Enumerable.Range(0, PlayerPrefs.GetInt("ListWithAllEvents_Slot" + n + "_numberOfEvents"))
             .Select(i => PlayerPrefs.GetString("ListWithAllEvents_Slot" + n + "_eventsNames" + i)));
-        Assert.Equal("saleReady adsToCoins adsToCoins adsToCoins adsToCoins adsToCoins freeGiftIn", Saved(1));
+        Assert.Equal("adsToCoins adsToCoins adsToCoins adsToCoins adsToCoins freeGiftIn", Saved(1));
         Assert.Equal("challengeScore", Saved(2));
     }
 
@@ -137,7 +139,7 @@ public class ProgressTests
     {
         Game.Returning();
         Game.Die();
-        Game.Do("press freeGiftReady_Button wait 7 press ContinueButton wait 0.2");
+        Game.Do("press freeGiftReady_Button wait 8 press ContinueButton wait 0.2");
         Game.Die();
         Game.Do("press ContinueButton wait 0.2");
         Game.Die();

@@ -43,13 +43,12 @@ public class ShopTests
         Assert.Equal("american_football_player", PlayerPrefs.GetString("Character"));
     }
 
-    // A first launch, the tutorial done and the gift's coins taken: the progress panel offers a character for them.
+    // A first launch, the tutorial done and the gift's coins taken: once the gift's panel ends, the freed slot offers a character for them.
     static void GiftCoinsAndACharacterOffer()
     {
         Game.Returning();
         Game.Die();
-        Game.Do("press freeGiftReady_Button wait 7 press RestartButton wait 0.2");
-        Game.Die();
+        Game.Do("press freeGiftReady_Button wait 8");
     }
 
     // Random mode works through the saved list of owned characters, then rebuilds it: they come by turns.
@@ -69,7 +68,9 @@ public class ShopTests
         Assert.Equal(owned.Single(c => c != turns[0]), turns[1]);
         Assert.Equal(turns[0], turns[2]);
         Game.Do("press OpenShopButton");
-        for (int i = 0; i < 5 && Shop.instance.characterSystemName != turns[1]; i++) Game.Do("swipe left wait 0.3");
+        var all = Shop.instance.listCharactersAll;
+        string toward = all.IndexOf(turns[1]) < all.IndexOf(Shop.instance.characterSystemName) ? "right" : "left";
+        for (int i = 0; i < 5 && Shop.instance.characterSystemName != turns[1]; i++) Game.Do("swipe " + toward + " wait 0.3");
         Game.Do("press CloseShopStartButton wait 1");
         Assert.Equal(0, PlayerPrefs.GetInt("RandomSelectionInShopIndex"));
         Game.Launch();
