@@ -39,6 +39,11 @@ namespace UnityEngine
             (T)Engine.Instantiate(original, parent, true, (position, rotation));
     }
 
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string name) : base("The object " + name + " has been destroyed but you are still trying to access it.") { }
+    }
+
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
@@ -46,7 +51,8 @@ namespace UnityEngine
         public string tag = "Untagged";
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) { this.name = name; AddComponent<Transform>(); Engine.Register(this); }
-        public Transform transform => (Transform)components[0];
+        // As in Unity, a destroyed object's transform and SetActive throw.
+        public Transform transform => destroyed ? throw new MissingReferenceException(name) : (Transform)components[0];
         public GameObject gameObject => this;
         public bool activeSelf => activeSelfFlag;
         public bool activeInHierarchy => activeSelfFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
@@ -55,6 +61,7 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
+            if (destroyed) throw new MissingReferenceException(name);
             if (activeSelfFlag == value) return;
             var before = transform.SelfAndDescendants().Where(t => t.gameObject.activeInHierarchy).Select(t => t.gameObject).ToList();
             activeSelfFlag = value;
