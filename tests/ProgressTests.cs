@@ -76,7 +76,7 @@ public class ProgressTests
     public void SlotOffersRotateUntilRateUsAndTheListIsRebuilt()
     {
         string[] slots = { "freeGiftReady_Button", "buyCharacterForCoins_Plashka", "adsToCoins_Button", "freeGift_Plashka", "appStore_Button" };
-        string ad = "adsToCoins_Button: get ~", sale = "buyCharacterForCoins_Plashka: 5000<size=60>~</size>", shown = "", quests = "";
+        string ad = "adsToCoins_Button: get ~", shown = "", quests = "";
         Game.Returning();
         for (int death = 1; death <= 9; death++)
         {
@@ -93,7 +93,8 @@ public class ProgressTests
         string quest = "'score field goals'" + Environment.NewLine + PlayerPrefs.GetInt("ChallengeScore") + " / 5|";
         Assert.Equal(quest + "-|" + quest + "-|" + quest + "-|" + quest + "-|-|", quests);
         Assert.Equal(string.Join("\n", "freeGiftReady_Button: free gift", "freed: buyCharacterForCoins_Plashka",
-            ad, ad, ad, ad, ad, "freeGift_Plashka: free gift in <size=110>5 </size>min", "appStore_Button: rate us", sale + "\n"), shown);
+            ad, ad, ad, ad, ad, "freeGift_Plashka: free gift in <size=110>5 </size>min", "appStore_Button: rate us",
+            "buyCharacterForCoins_Plashka: 5000<size=60>~</size>\n"), shown);
         Assert.Equal("market://details?id=" + Application.identifier, Application.openedUrls.Single());
         string Saved(int n) => string.Join(" ", Enumerable.Range(0, PlayerPrefs.GetInt("ListWithAllEvents_Slot" + n + "_numberOfEvents"))
             .Select(i => PlayerPrefs.GetString("ListWithAllEvents_Slot" + n + "_eventsNames" + i)));

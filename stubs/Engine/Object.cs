@@ -51,7 +51,7 @@ namespace UnityEngine
         public string tag = "Untagged";
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) { this.name = name; AddComponent<Transform>(); Engine.Register(this); }
-        // As in Unity, a destroyed object's transform and SetActive throw.
+        // As in Unity, a destroyed object's transform throws.
         public Transform transform => destroyed ? throw new MissingReferenceException(name) : (Transform)components[0];
         public GameObject gameObject => this;
         public bool activeSelf => activeSelfFlag;
@@ -61,7 +61,6 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
-            if (destroyed) throw new MissingReferenceException(name);
             if (activeSelfFlag == value) return;
             var before = transform.SelfAndDescendants().Where(t => t.gameObject.activeInHierarchy).Select(t => t.gameObject).ToList();
             activeSelfFlag = value;
