@@ -155,7 +155,7 @@ public class FakePlayerMovement : MonoBehaviour {
 			if (!GameManager.instance.isDead) {
 				player.localRotation = Quaternion.Lerp (player.localRotation, targetAngle, rotationIncreaser);
 			} else {
-				player.localRotation = Quaternion.Euler (0f, 0f, 0f);
+				player.localRotation = turnZero;
 			}
 		}
 

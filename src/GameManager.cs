@@ -280,7 +280,7 @@ public class GameManager : MonoBehaviour
     // Действия при постановке игры на паузу и запуске обратно
     void OnApplicationPause(bool pauseStatus)
     {
-        if (currentScene.name != "MainMenu")
+        if (currentScene.name != sceneMainMenu)
 
         if (pauseStatus == true)
         {

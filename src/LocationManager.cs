@@ -310,7 +310,7 @@ public class LocationManager : MonoBehaviour
         float[] scales = { 1f, 1.5f, 2f, 2.5f, 2.5f, 3f, 3f, 3f, 3.5f, 3.5f, 3.5f, 3.5f };
         fishScale = scales[Random.Range(0, scales.Length)];
 
-        fishEmittPos = new Vector3(rnd_X, rnd_Y, rnd_Z); ;
+        fishEmittPos = new Vector3(rnd_X, rnd_Y, rnd_Z);
     }
 
     private void SetMaterialAndTexture(GameObject currentObject)
