@@ -323,9 +323,9 @@ public class AudioManager : MonoBehaviour
     {
         audioSource.volume = 0.6f;
 
-        AudioClip playGoalFailSound = goalHockeyClips[Random.Range(0, goalHockeyClips.Length)];
+        AudioClip playGoalSound = goalHockeyClips[Random.Range(0, goalHockeyClips.Length)];
 
-        audioSource.PlayOneShot(playGoalFailSound);
+        audioSource.PlayOneShot(playGoalSound);
     }
 
     // AMERICAN FOOTBALL GOAL американский футбол гол.
@@ -333,9 +333,9 @@ public class AudioManager : MonoBehaviour
     {
         audioSource.volume = 0.7f;
 
-        AudioClip playGoalFailSound = goalAmericanFootballClips[Random.Range(0, goalAmericanFootballClips.Length)];
+        AudioClip playGoalSound = goalAmericanFootballClips[Random.Range(0, goalAmericanFootballClips.Length)];
 
-        audioSource.PlayOneShot(playGoalFailSound);
+        audioSource.PlayOneShot(playGoalSound);
     }
 
     // AMERICAN FOOTBALL MISSED NET удар по сетке ворот снаружи.    

@@ -74,9 +74,9 @@ public class AxeToTarget : MonoBehaviour
             tempScale = Mathf.Sin(Time.time * t_scaleSpeedY) * t_scaleHeightDelta + t_scaleHeightTop;
 
             float t_rotationSpeedY = 2f;
-            float t_rotationLeftTo = 0f;
-            float t_rotationLeftFrom = 135f;
-            tempRotationY = Mathf.Cos(Time.time * t_rotationSpeedY) * t_rotationLeftFrom + t_rotationLeftTo;
+            float t_rotationCenter = 0f;
+            float t_rotationDelta = 135f;
+            tempRotationY = Mathf.Cos(Time.time * t_rotationSpeedY) * t_rotationDelta + t_rotationCenter;
 
             // задаём позиции для осуования метки.
             axe.localPosition = new Vector3(axe.localPosition.x, tempPosY, axe.localPosition.z);

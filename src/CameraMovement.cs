@@ -95,8 +95,8 @@ public class CameraMovement : MonoBehaviour
             shakeTimeForCoroutine -= Time.deltaTime;
 
             // встряхиваем
-            Vector3 posY = Random.insideUnitSphere * shakeStrenght * shakeTimeForCoroutine;
-            cameraShakeNode.position = posY;
+            Vector3 shakePosition = Random.insideUnitSphere * shakeStrenght * shakeTimeForCoroutine;
+            cameraShakeNode.position = shakePosition;
 
             yield return null;
         }

@@ -45,7 +45,7 @@ public class ChallengesManager : MonoBehaviour
     [HideInInspector]
     public int challengeMaximumScore;
 
-    private TimeSpan currenChallengeInterval;
+    private TimeSpan currentFreeGiftInterval;
 
     private DateTime nextChallengeDate;
     public DateTime lastChallengeDate;
@@ -155,38 +155,38 @@ public class ChallengesManager : MonoBehaviour
 
         if (freeGiftNumber_WeCanGive == 1)
         {            
-            currenChallengeInterval = freeGiftInterval01;
+            currentFreeGiftInterval = freeGiftInterval01;
             freeGiftCoinsAmount = Shop.instance.characterCoinPrice;
         }
         else if (freeGiftNumber_WeCanGive == 2)
         {
-            currenChallengeInterval = freeGiftInterval02;
+            currentFreeGiftInterval = freeGiftInterval02;
 
             freeGiftCoinsAmount = freeGiftCoinsAmountsArray[UnityEngine.Random.Range(0, freeGiftCoinsAmountsArray.Length)];
         }
         else if (freeGiftNumber_WeCanGive == 3)
         {
-            currenChallengeInterval = freeGiftInterval03;
+            currentFreeGiftInterval = freeGiftInterval03;
             freeGiftCoinsAmount = freeGiftCoinsAmountsArray[UnityEngine.Random.Range(0, freeGiftCoinsAmountsArray.Length)];
         }
         else if (freeGiftNumber_WeCanGive == 4)
         {
-            currenChallengeInterval = freeGiftInterval04;
+            currentFreeGiftInterval = freeGiftInterval04;
             freeGiftCoinsAmount = freeGiftCoinsAmountsArray[UnityEngine.Random.Range(0, freeGiftCoinsAmountsArray.Length)];
         }
         else if (freeGiftNumber_WeCanGive == 5)
         {
-            currenChallengeInterval = freeGiftInterval05;
+            currentFreeGiftInterval = freeGiftInterval05;
             freeGiftCoinsAmount = freeGiftCoinsAmountsArray[UnityEngine.Random.Range(0, freeGiftCoinsAmountsArray.Length)];
         }
         else if (freeGiftNumber_WeCanGive == 6)
         {
-            currenChallengeInterval = freeGiftInterval06;
+            currentFreeGiftInterval = freeGiftInterval06;
             freeGiftCoinsAmount = freeGiftCoinsAmountsArray[UnityEngine.Random.Range(0, freeGiftCoinsAmountsArray.Length)];
         }
         else
         {
-            currenChallengeInterval = freeGiftInterval07;
+            currentFreeGiftInterval = freeGiftInterval07;
             freeGiftCoinsAmount = freeGiftCoinsAmountsArray[UnityEngine.Random.Range(0, freeGiftCoinsAmountsArray.Length)];
         }
 
@@ -195,13 +195,13 @@ public class ChallengesManager : MonoBehaviour
             HighScoreCounter.instance.Get_DateFreeGiftWasGiven();
             Debug.Log(lastFreeGiftDate);
 
-            nextFreeGiftDate = lastFreeGiftDate.Add(currenChallengeInterval);
+            nextFreeGiftDate = lastFreeGiftDate.Add(currentFreeGiftInterval);
 
             NotificationManager.instance.SendNotification(nextFreeGiftDate);
 
             Debug.Log(nextFreeGiftDate);
 
-            TimeSpan currentTimeToWait = currenChallengeInterval - (DateTime.Now - lastFreeGiftDate);
+            TimeSpan currentTimeToWait = currentFreeGiftInterval - (DateTime.Now - lastFreeGiftDate);
 
             if (currentTimeToWait.Hours < 1)
             {

@@ -125,9 +125,9 @@ public class CharactersDetector : MonoBehaviour
                 Debug.Log("CharactersDetector. characters in detector: " + child.gameObject.name);
                 Debug.Log("CharactersDetector. characters in shop: " + Shop.instance.currentCharacterForInstantiate.name);
 
-                float charPosX02 = child.localPosition.x;
-                Debug.Log("CharactersDetector. characters position x: " + charPosX02);
-                charactersScroller.transform.localPosition = new Vector3(charScrollerStartLocPos.x - charPosX02,
+                float selectedCharPosX = child.localPosition.x;
+                Debug.Log("CharactersDetector. characters position x: " + selectedCharPosX);
+                charactersScroller.transform.localPosition = new Vector3(charScrollerStartLocPos.x - selectedCharPosX,
                     charScrollerStartLocPos.y, charScrollerStartLocPos.z);
             }
         }

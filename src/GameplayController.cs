@@ -302,7 +302,7 @@ public class GameplayController : MonoBehaviour
 	private void PlayerDied_CheckButtonsToShow_Slot_1()
 	{
 		float place_1_Appears = 120f; // slot 1 place by Y
-		float oneSecondDelay = 0f;
+		float showDelay = 0f;
 
 		HighScoreCounter.instance.Get_FreeGiftStatus();
 		ChallengesManager.instance.CheckIf_WeCanGiveFreeGift();
@@ -408,7 +408,7 @@ public class GameplayController : MonoBehaviour
 			// set objects
 			if (gameObjectSlot_1 != null)
 			{
-				StartCoroutine(WaitAndShowButton(gameObjectSlot_1, place_1_Appears, oneSecondDelay));
+				StartCoroutine(WaitAndShowButton(gameObjectSlot_1, place_1_Appears, showDelay));
 				Debug.Log("GameplayController. slot 1. object exist in this slot");
 			}
 			else
@@ -464,7 +464,7 @@ public class GameplayController : MonoBehaviour
 				ChallengesManager.instance.FindOut_ChallengePublicName_AcordingToSystemName();
 
 				float place_2_Appears = -120f; // slot 2 place by Y
-				float oneSecondDelay = 0.15f;
+				float showDelay = 0.15f;
 
 				string challengePublicName = ChallengesManager.instance.currentChallengePublicName;
 
@@ -526,7 +526,7 @@ public class GameplayController : MonoBehaviour
 				// set objects
 				if (gameObjectSlot_2 != null)
 				{
-					StartCoroutine(WaitAndShowButton(gameObjectSlot_2, place_2_Appears, oneSecondDelay));
+					StartCoroutine(WaitAndShowButton(gameObjectSlot_2, place_2_Appears, showDelay));
 					Debug.Log("GameplayController. slot 2. object exist in this slot.");
 				}
 				else
@@ -968,7 +968,7 @@ public class GameplayController : MonoBehaviour
 
 	private IEnumerator TurbulanceObject(float duration, float turbulanceMultipl, GameObject currentObject)
 	{
-		Vector3 startPosAdWathcedStartingTimeDigits = currentObject.transform.localPosition;
+		Vector3 startLocalPosition = currentObject.transform.localPosition;
 
 		float currentTime = 0f;
 
@@ -979,12 +979,12 @@ public class GameplayController : MonoBehaviour
 
 			turbulanceStrenght = turbulanceStrenght * turbulanceMultipl;
 
-			currentObject.transform.localPosition = startPosAdWathcedStartingTimeDigits + Random.insideUnitSphere * turbulanceStrenght;
+			currentObject.transform.localPosition = startLocalPosition + Random.insideUnitSphere * turbulanceStrenght;
 
 			yield return null;
 		}
 
-		currentObject.transform.localPosition = startPosAdWathcedStartingTimeDigits;
+		currentObject.transform.localPosition = startLocalPosition;
 	}
 	#endregion
 

@@ -484,8 +484,8 @@ public class HighScoreCounter : MonoBehaviour
 
 	public void GetRandomSelectionInShopIndex ()
 	{
-		int randomSelectionInShopIndex = PlayerPrefs.GetInt (this.randomSelectionInShopIndex, 0);
-		Shop.instance.randomSelectionInShopIndex = randomSelectionInShopIndex;
+		int currentRandomSelectionInShopIndex = PlayerPrefs.GetInt (randomSelectionInShopIndex, 0);
+		Shop.instance.randomSelectionInShopIndex = currentRandomSelectionInShopIndex;
 
 	}
 	public void SetRandomSelectionInShopIndex (int currentRandomSelectionInShopIndex)

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class ShipMoveDestroy : MonoBehaviour 
 {
-	private float currentSpeedZ;
+	private float targetSpeedZ;
 
 	private float targetPosY;
 	private float targetScale;
@@ -17,7 +17,7 @@ public class ShipMoveDestroy : MonoBehaviour
 
 	void Start ()
 	{
-		currentSpeedZ = 0;
+		targetSpeedZ = 0;
 		targetPosY = 0;
 		targetScale = 1;
 		currentPosY = transform.position.y;
@@ -28,13 +28,13 @@ public class ShipMoveDestroy : MonoBehaviour
 	{
 		if (playerOut)
 		{
-			currentSpeedZ = SpeedCounter.instance.speedOut;
+			targetSpeedZ = SpeedCounter.instance.speedOut;
 			targetPosY = -6;
 			targetScale = 0.65f;
 		}
 		if (!GameManager.instance.isDead)
 		{
-			shipSpeedZ = Mathf.SmoothStep (shipSpeedZ, currentSpeedZ, 0.1f);
+			shipSpeedZ = Mathf.SmoothStep (shipSpeedZ, targetSpeedZ, 0.1f);
 			shipSpeedDieWin = shipSpeedZ;
 		}
 

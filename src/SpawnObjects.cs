@@ -94,16 +94,16 @@ public class SpawnObjects : MonoBehaviour
 		}
 
 		//SpawnObject object Scale Position
+		float angleX = 0f;
 		float angleY = 0f;
-		float angleZ = 0f;
 		float newPosX = 0f;
 		float newPosY = 0f;
 		float newPosZ = 0f;
 		float scale = 1f;
 
 		if (selectedObject == SpawnManager.instance.object_Coin) {
+			angleX = 0f;
 			angleY = 0f;
-			angleZ = 0f;
 
 			newPosX = arrayPositionsX[Random.Range(0, arrayPositionsX.Length)];
 			newPosY = 0.5f;
@@ -131,7 +131,7 @@ public class SpawnObjects : MonoBehaviour
 
 		GameObject obj = Instantiate (selectedObject, transform.position, transform.localRotation) as GameObject;
 		obj.transform.parent = gameObject.transform;
-		obj.transform.localRotation = Quaternion.Euler (angleY, angleZ, 0f);
+		obj.transform.localRotation = Quaternion.Euler (angleX, angleY, 0f);
 		obj.transform.localPosition = new Vector3 (newPosX, newPosY, newPosZ);
 		obj.transform.localScale = new Vector3 (scale, scale, scale);
 

@@ -209,19 +209,19 @@ public class SpeedCounter : MonoBehaviour
 	public void GetTimeWhen_CurrentCoinObject_CouldBeSpawned_And_SetIntervalForNextOne ()
 	{
 		curren_coinObject_Number = curren_coinObject_Number + 1;
-		int arrayTime;
+		int interval;
 
 		if (curren_coinObject_Number == 1) {
-			arrayTime = 5;
+			interval = 5;
 		} else if (curren_coinObject_Number == 2) {
-			arrayTime = 10;
+			interval = 10;
 		} else if (curren_coinObject_Number == 3) {
-			arrayTime = 10;
+			interval = 10;
 		} else {
-			arrayTime = 15;
+			interval = 15;
 		}
 
-		current_coinObject_SpawnTime = arrayTime + time;
+		current_coinObject_SpawnTime = interval + time;
 	}
 
 
@@ -245,26 +245,26 @@ public class SpeedCounter : MonoBehaviour
 
 	public void GetTimeWhen_CurrentChallengeObject_CouldBeSpawned_And_SetIntervalForNextOne ()
 	{
-		int arrayTime;
+		int interval;
 
 		if (ControlTipsManager.instance.controlTipsMode) {
 			
-			arrayTime = 12;
-			current_challengeObject_SpawnTime = arrayTime + timeTutorial;
+			interval = 12;
+			current_challengeObject_SpawnTime = interval + timeTutorial;
 			
 		} else {
 			
 			if (current_challengeObject_Number == 1) {
-				arrayTime = Random.Range (10, 11);
+				interval = Random.Range (10, 11);
 			} else if (current_challengeObject_Number == 2) {
-				arrayTime = Random.Range (8, 9);
+				interval = Random.Range (8, 9);
 			} else if (current_challengeObject_Number == 3) {
-				arrayTime = Random.Range (10, 11);
+				interval = Random.Range (10, 11);
 			} else {
-				arrayTime = 5;
+				interval = 5;
 			}
 			
-			current_challengeObject_SpawnTime = arrayTime + time;
+			current_challengeObject_SpawnTime = interval + time;
 			
 		}
 	}
