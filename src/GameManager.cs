@@ -216,13 +216,13 @@ public class GameManager : MonoBehaviour
 
         // Событие
         string panelMessage;
-        int coinsEarnedForAchieveBest = 0;
+        int questsDone = 0;
 
         panelMessage = "new best";
-        coinsEarnedForAchieveBest = ChallengesManager.instance.howManyQuestsDone;
+        questsDone = ChallengesManager.instance.howManyQuestsDone;
 
         // Переход к информации
-        StartCoroutine(GameplayController.instance.ShowEventPanel(panelMessage, coinsEarnedForAchieveBest));
+        StartCoroutine(GameplayController.instance.ShowEventPanel(panelMessage, questsDone));
 
         // Понизить звук основного саунд-трека
         StartCoroutine(AudioManager.instance.TurnBGSoundVolume(3f, AudioManager.instance.volumeBGSoundMin));
@@ -256,15 +256,15 @@ public class GameManager : MonoBehaviour
         string panelMessage = "gift for challenge";
 
         // Даем монеты за награду
-        int coinsEarnedForFreeGift = 50;
-        coins += coinsEarnedForFreeGift;
+        int coinsEarnedForChallenge = 50;
+        coins += coinsEarnedForChallenge;
         HighScoreCounter.instance.SetCoinScore(coins);
 
         // сообщить в аналитику, что игрок взял подарок
         AnalyticsManager.instance.UserTakeGiftForChallenge();
 
         // Переход к информации
-        StartCoroutine(GameplayController.instance.ShowEventPanel(panelMessage, coinsEarnedForFreeGift));
+        StartCoroutine(GameplayController.instance.ShowEventPanel(panelMessage, coinsEarnedForChallenge));
     }
 
     // Удалить скриншот экрана при выходе из игры

@@ -4,7 +4,7 @@ using UnityEngine;
 public class ObstacleDestroyedAnimationScript : MonoBehaviour
 {
     float speed = 1.4f;
-    float amplitude = 4f;
+    float frequency = 4f;
     float timeMultipl;
     float tempTime;
     float randPosY;
@@ -27,11 +27,11 @@ public class ObstacleDestroyedAnimationScript : MonoBehaviour
     private void Update()
     {
         tempTime += Time.deltaTime * timeMultipl;
-        var posY = (Mathf.Pow(speed, -tempTime)) * (Mathf.Cos(amplitude * tempTime)) * randPosY - 1.5f;
+        var posY = (Mathf.Pow(speed, -tempTime)) * (Mathf.Cos(frequency * tempTime)) * randPosY - 1.5f;
         this.transform.localPosition = new Vector3(transform.localPosition.x, posY, transform.localPosition.z);
-        float rotationX = (Mathf.Pow(speed, -tempTime)) * (Mathf.Sin(amplitude * tempTime)) * randRotationX;
-        float rotationY = (Mathf.Pow(speed, -tempTime)) * (Mathf.Sin(amplitude * tempTime)) * randRotationY; 
-        float rotationZ = (Mathf.Pow(speed, -tempTime)) * (Mathf.Cos(amplitude * tempTime)) * randRotationZ;
+        float rotationX = (Mathf.Pow(speed, -tempTime)) * (Mathf.Sin(frequency * tempTime)) * randRotationX;
+        float rotationY = (Mathf.Pow(speed, -tempTime)) * (Mathf.Sin(frequency * tempTime)) * randRotationY; 
+        float rotationZ = (Mathf.Pow(speed, -tempTime)) * (Mathf.Cos(frequency * tempTime)) * randRotationZ;
         var rotation = Quaternion.Euler(rotationX, rotationY, rotationZ);
         this.transform.localRotation = rotation;
     }
