@@ -112,15 +112,14 @@ public class Leaderboard : MonoBehaviour
             {
                 debugString = ("Leaderboard. success score reported.");
                 Debug.Log(debugString);
-                DebugManager.instance.LeaderboardText(debugString);
             }
             else
             {
                 debugString = ("Leaderboard. failed to report score.");
                 Debug.Log(debugString);
-                DebugManager.instance.LeaderboardText(debugString);
             }
 
+            DebugManager.instance.LeaderboardText(debugString);
         });
     }
 }
